@@ -35,7 +35,7 @@ namespace StarFinance
 		{
 			// A second launch exits here, so no database connection or controls are set up for it.
 			if (WindowHelper.IsInstanceRunning()) 
-				Application.Exit();
+				Environment.Exit(0);
 			else
 			{
 				// Both the data file and any backup opened for restore use this same password;

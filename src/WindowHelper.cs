@@ -70,9 +70,9 @@ namespace StarFinance {
 		/// <returns></returns>
 		public static string getAppPath() {
 			string strAppPath = ""; 
-			// CodeBase is a path to the executable; only its directory is kept, with a trailing
+			// Location is the executable's file path; only its directory is kept, with a trailing
 			// backslash added so a file name can follow.
-			strAppPath = System.IO.Path.GetDirectoryName( Assembly.GetExecutingAssembly().GetName().CodeBase ); 
+			strAppPath = System.IO.Path.GetDirectoryName( Assembly.GetExecutingAssembly().Location ); 
 			strAppPath += @"\"; 
 			return( strAppPath ); 
 		}

@@ -65,6 +65,45 @@ namespace StarFinance.Tests
 			}
 		}
 
+		/// <summary>The date filter screen shows the stored dates, so Apply stores the same filter.</summary>
+		[Fact]
+		public void TheDateFilterScreenShowsTheStoredDates()
+		{
+			using (TestDB t = new TestDB())
+			{
+				Guid id = t.AddAccount("Savings", "");
+				UtilFilter filter = t.Main.getFilterManager();
+
+				filter.setDateRange(id, new DateTime(2026, 12, 1), new DateTime(2026, 12, 10));
+				string range = filter.getFilters(id);
+				Assert.Equal(new DateTime[] { new DateTime(2026, 12, 1), new DateTime(2026, 12, 10) }, ApplyFilterScreen(filter, id));
+				Assert.Equal(range, filter.getFilters(id));
+
+				filter.setDateStarting(id, new DateTime(2026, 12, 5));
+				string starting = filter.getFilters(id);
+				Assert.Equal(new DateTime(2026, 12, 5), ApplyFilterScreen(filter, id)[0]);
+				Assert.Equal(starting, filter.getFilters(id));
+			}
+		}
+
+		/// <summary>Opens FormFilter as FormMain does, presses Apply and returns the dates it showed.</summary>
+		private static DateTime[] ApplyFilterScreen(UtilFilter filter, Guid id)
+		{
+			using (FormFilter frm = new FormFilter(filter, id))
+			{
+				frm.Show();
+				ArrayList dates = new ArrayList();
+				Button apply = null;
+				foreach (Control ctl in frm.Controls[0].Controls)
+					if (ctl is DateTimePicker)
+						dates.Add(((DateTimePicker)ctl).Value.Date);
+					else if (ctl is Button)
+						apply = (Button)ctl;
+				apply.PerformClick();
+				return (DateTime[])dates.ToArray(typeof(DateTime));
+			}
+		}
+
 		/// <summary>The grid and its totals as FormExport reads them.</summary>
 		private static string Export(int format, int operations)
 		{

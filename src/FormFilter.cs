@@ -41,11 +41,13 @@ namespace StarFinance
 			rbAll.Checked = !rbRange.Checked && !rbStarting.Checked;
 
 			// Shows its dates: the stored filter's text holds them as its quoted literals.
-			string[] strDates = utFilter.getFilter(gidAccountID, rbRange.Checked ? UtilFilter.FILTER_DATE_RANGE : UtilFilter.FILTER_DATE_STARTING).Split('\'');
 			if (!rbAll.Checked)
+			{
+				string[] strDates = utFilter.getFilter(gidAccountID, rbRange.Checked ? UtilFilter.FILTER_DATE_RANGE : UtilFilter.FILTER_DATE_STARTING).Split('\'');
 				dtpFrom.Value = UtilI18N.getInvariantDate(strDates[1]);
-			if (rbRange.Checked)
-				dtpTo.Value = UtilI18N.getInvariantDate(strDates[3]);
+				if (rbRange.Checked)
+					dtpTo.Value = UtilI18N.getInvariantDate(strDates[3]);
+			}
 		}
 
 		protected override void Dispose( bool disposing )

@@ -87,12 +87,12 @@ namespace StarFinance
 			String strSQL = "SELECT AccountID ACID FROM FinanceAccount WHERE AccountName='" + escapeSql(strAccount) + "'";
 			ArrayList auxArray = utDB.consultQuery(strSQL);
 
-			if(auxArray != null) 
+			if(auxArray != null && auxArray.Count > 0) 
 			{
 				Hashtable Hs = (Hashtable) auxArray[0];
 				return (Guid) Hs["ACID"];
 			}
-			else return new Guid("-1");
+			else return Guid.Empty;
 		}
 
 		/// <summary>

@@ -107,6 +107,7 @@ namespace StarFinance.Tests
 				Assert.False(t.Accounts.isValidPassword("Savings", "pw2"));
 				Assert.True(t.Accounts.isValidPassword("Savings", "pw1"));
 				Assert.Equal(id, t.Accounts.getAccountID("Savings"));
+				Assert.Equal(Guid.Empty, t.Accounts.getAccountID("Nobody"));
 				Assert.Equal("Savings", t.Main.getAccountName(id));
 			}
 		}

@@ -98,11 +98,12 @@ namespace StarFinance
 		{
 			try 
 			{
-				// Open failures are swallowed, so later queries can run against a closed
-				// connection.
 				conn.Open();
 			} 
-			catch (SqlCeException) {}		
+			catch (SqlCeException ex) 
+			{
+				MessageBox.Show(ex.Message,"SQL Exception");
+			}		
 		}
 		/// <summary>
 		/// Ejecuta un update, insert o delete sobre la base de datos
@@ -118,9 +119,8 @@ namespace StarFinance
 			}
 			catch (SqlCeException e) 
 			{
-				// Only the native error number is shown, not the message; the statement's effect
-				// is lost and execution continues.
-				MessageBox.Show(e.NativeError.ToString(), "SQL Exception");
+				// The message is shown; the statement's effect is lost and execution continues.
+				MessageBox.Show(e.Message, "SQL Exception");
 				
 			}
 		}
@@ -148,11 +148,12 @@ namespace StarFinance
 
             // Each element is one row as a Hashtable keyed by column name.
             ArrayList v = new ArrayList(); // Declaración donde se guarda la información de una select
+            SqlCeDataReader dreader = null;
             try 
             {
                 SqlCeCommand cmd = conn.CreateCommand();
                 cmd.CommandText = strQuery;
-                SqlCeDataReader dreader = cmd.ExecuteReader();
+                dreader = cmd.ExecuteReader();
                 int cantidadRegistros = dreader.FieldCount;
                 // A query with no result columns returns null, not an empty list; a query with
                 // columns but no rows returns an empty list.
@@ -183,8 +184,8 @@ namespace StarFinance
                                 // Unlisted CLR types give a null lookup, mapped to -1 so they fall
                                 // to the default case instead of failing the cast to int.
                                 object tipo = numTypes[dreader.GetFieldType(i).ToString()];
-                                // Int16 and Int64 values are both stored as int, so callers see
-                                // one integer type; an Int64 above Int32.MaxValue wraps when cast.
+                                // Int16 values are stored as int; Int64 values stay long, so none
+                                // outside the Int32 range is cut.
                                 switch(tipo == null ? -1 : (int)tipo) 
                                 { 
                                     case 0: 
@@ -200,7 +201,7 @@ namespace StarFinance
                                     } 
                                     case 2: 
                                     { 
-                                        registro = (int)dreader.GetInt64(i); 
+                                        registro = dreader.GetInt64(i); 
                                         break; 
                                     } 
                                     case 3: 
@@ -230,7 +231,7 @@ namespace StarFinance
                                     } 
                                     case 8: 
                                     { 
-                                        registro = dreader.GetByte(i); 
+                                        registro = dreader.GetValue(i); 
                                         break; 
                                     } 
                                     case 9: 
@@ -268,6 +269,12 @@ namespace StarFinance
             {
                 MessageBox.Show(ex.Message,"SQL Exception");
 		    }
+            finally
+            {
+                // A reader left by an error is closed here; after success it is already null.
+                if (dreader != null)
+                    dreader.Dispose();
+            }
             // On a SqlCeException the rows read before the error are returned, so a partial list
             // is possible.
             return v;
@@ -314,7 +321,7 @@ namespace StarFinance
             catch (SqlCeException merr) {
 				// Only SqlCeException is caught; other exceptions pass to the caller after Dispose
 				// runs.
-				MessageBox.Show(merr.Errors.ToString());
+				MessageBox.Show(merr.Message, "SQL Exception");
             }
             finally {
                 // If the SqlCeReplication constructor throws, repl is still null here.
@@ -324,14 +331,15 @@ namespace StarFinance
         }
 
         public void createDB(string strDBName, string strUser, string strPass) {
+            SqlCeEngine eng = null;
+            SqlCeConnection newConn = null;
             try {
             string path = WindowHelper.getAppPath();
 
             String strFile = path + strDBName;
-            SqlCeConnection newConn = null;
             // The engine and connection strings always include the password clause, even when the
             // password is empty.
-            SqlCeEngine eng = new SqlCeEngine("Data Source = " + strFile + "; password='" + strPass +"';");
+            eng = new SqlCeEngine("Data Source = " + strFile + "; password='" + strPass +"';");
             eng.CreateDatabase();
             // Instancio la conexión
                 
@@ -425,8 +433,7 @@ namespace StarFinance
                 ")";   
             cmd.ExecuteNonQuery();
 
-            // The engine and connection are released only on success; after an exception they stay
-            // open.
+            // On success they are released here; after an exception, in the finally below.
             eng.Dispose();
             eng = null;
             newConn.Close();
@@ -435,6 +442,12 @@ namespace StarFinance
             } 
             catch (SqlCeException e) {
                  MessageBox.Show(e.Message,"SQL Exception");
+            }
+            finally {
+                if (eng != null)
+                    eng.Dispose();
+                if (newConn != null)
+                    newConn.Close();
             }
         }
 
@@ -455,10 +468,12 @@ namespace StarFinance
 			string strConn = "Data Source = " + path1 + "; password='" + strPass +"'; encrypt=TRUE";
 			// Compact cannot overwrite its own source, hence the temp file followed by a delete
 			// and move.
-			eng.Compact( strConn ); // Compact Database.     
-
-			// The engine must be disposed before the source file can be deleted.
-			eng.Dispose();
+			try {
+				eng.Compact( strConn ); // Compact Database.     
+			} finally {
+				// The engine must be disposed before the source file can be deleted.
+				eng.Dispose();
+			}
 			// Between this delete and the move the database exists only as the temp file; a
 			// failure here leaves it under the temp name.
 			System.IO.File.Delete( strFile );        

@@ -12,32 +12,13 @@ namespace System.Data.SqlServerCe
 {
 	public class SqlCeException : Exception
 	{
-		private int nativeError;
-
-		public SqlCeException(string message, int nativeError, Exception inner) : base(message, inner)
+		public SqlCeException(string message, Exception inner) : base(message, inner)
 		{
-			this.nativeError = nativeError;
 		}
-
-		public int NativeError { get { return nativeError; } }
-
-		public SqlCeErrorCollection Errors { get { return new SqlCeErrorCollection(this); } }
 
 		internal static SqlCeException From(SqliteException e)
 		{
-			return new SqlCeException(e.Message, (int)e.ErrorCode, e);
-		}
-	}
-
-	public class SqlCeErrorCollection
-	{
-		private SqlCeException owner;
-
-		internal SqlCeErrorCollection(SqlCeException owner) { this.owner = owner; }
-
-		public override string ToString()
-		{
-			return owner.NativeError + ": " + owner.Message;
+			return new SqlCeException(e.Message, e);
 		}
 	}
 
@@ -84,7 +65,7 @@ namespace System.Data.SqlServerCe
 				if (eq > 0 && part.Substring(0, eq).Trim().Equals("Data Source", StringComparison.OrdinalIgnoreCase))
 					return part.Substring(eq + 1).Trim().Replace('\\', '/');
 			}
-			throw new SqlCeException("No Data Source in the connection string", 0, null);
+			throw new SqlCeException("No Data Source in the connection string", null);
 		}
 
 		internal static SqliteConnection OpenFile(string file)
@@ -105,7 +86,7 @@ namespace System.Data.SqlServerCe
 		{
 			string file = DataSource(connectionString);
 			if (!File.Exists(file))
-				throw new SqlCeException("The database file cannot be found: " + file, 25046, null);
+				throw new SqlCeException("The database file cannot be found: " + file, null);
 			Close();
 			conn = OpenFile(file);
 		}
@@ -230,7 +211,7 @@ namespace System.Data.SqlServerCe
 		public DateTime GetDateTime(int i) { return reader.GetDateTime(i); }
 		public double GetDouble(int i) { return reader.GetDouble(i); }
 		public float GetFloat(int i) { return reader.GetFloat(i); }
-		public byte GetByte(int i) { return reader.GetByte(i); }
+		public object GetValue(int i) { return reader.GetValue(i); }
 		public Guid GetGuid(int i) { return reader.GetGuid(i); }
 
 		public void Dispose()
@@ -253,7 +234,7 @@ namespace System.Data.SqlServerCe
 		{
 			string file = SqlCeConnection.DataSource(connectionString);
 			if (File.Exists(file))
-				throw new SqlCeException("The database file already exists: " + file, 25114, null);
+				throw new SqlCeException("The database file already exists: " + file, null);
 			SqlCeConnection.OpenFile(file).Dispose();
 		}
 

@@ -154,7 +154,7 @@ namespace StarFinance
 			StreamWriter swAux = new StreamWriter( fsAux );
 
 			//col name
-			swAux.WriteLine("Date;Description;Value;Category\n");
+			swAux.WriteLine("Date;Description;Value;Category");
 
 			//<col>
 			Hashtable hsAux;
@@ -167,20 +167,31 @@ namespace StarFinance
 				if (d < 0)
 					if (intType==COMPLETE || intType==EXPENSES)
 					{
-						swAux.WriteLine(hsAux["Date"].ToString()+";"+hsAux["Description"].ToString()+";"+UtilI18N.formatValueToCurLocation(d)+";"+hsAux["Category"].ToString());
+						swAux.WriteLine(hsAux["Date"].ToString()+";"+csvField(hsAux["Description"].ToString())+";"+UtilI18N.formatValueToCurLocation(d)+";"+csvField(hsAux["Category"].ToString()));
 					}
 			
 				//Incomes
 				if (d >= 0)
 					if (intType==COMPLETE || intType==INCOMES)
 					{
-						swAux.WriteLine(hsAux["Date"].ToString()+";"+hsAux["Description"].ToString()+";"+UtilI18N.formatValueToCurLocation(d)+";"+hsAux["Category"].ToString());
+						swAux.WriteLine(hsAux["Date"].ToString()+";"+csvField(hsAux["Description"].ToString())+";"+UtilI18N.formatValueToCurLocation(d)+";"+csvField(hsAux["Category"].ToString()));
 					}
 
 			}
 
 			swAux.Close();
 			fsAux.Close();
+		}
+
+		/// <summary>
+		/// A CSV field as it is: quoted, with its quotes doubled, when it holds the separator, a
+		/// quote or a line break.
+		/// </summary>
+		private static String csvField(String strField)
+		{
+			if (strField.IndexOfAny(new char[] {';', '"', '\r', '\n'}) < 0)
+				return strField;
+			return "\"" + strField.Replace("\"", "\"\"") + "\"";
 		}
 	}
 }

@@ -309,9 +309,9 @@ namespace StarFinance {
 		private string getCategoryNameFromCategoryID( Guid intCategoryID ) {
 
 			string strSQL = ""; 
-			strSQL = @"SELECT CategoryID CategoryID, CategoryName CName FROM FinanceCategory WHERE CategoryID = "
+			strSQL = @"SELECT CategoryID CategoryID, CategoryName CName FROM FinanceCategory WHERE CategoryID = '"
 				+ intCategoryID
-				+ @" "; 
+				+ @"' "; 
 			
 			ArrayList arData = utDB.consultQuery( strSQL ); 
 			Hashtable htAux = (Hashtable) arData[ 0]; 

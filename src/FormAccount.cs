@@ -539,19 +539,21 @@ namespace StarFinance
 				// The database file is closed before copying so the copy is taken from a file not
 				// held open by this process, then reopened whatever the copy's outcome.
 				utDB.close();
+				bool blnCopied = false;
 				try
 				{
 					File.Copy(WindowHelper.getAppPath() + "SFDB2005.sdf", dlgSave.FileName, true);
+					blnCopied = true;
 				} 
-				catch (IOException e2)
+				catch (Exception e2)
 				{               
-					// An IOException is shown but not rethrown, so the success message below still
-					// appears after a failed copy.
+					// Any failure of the copy is shown instead of the success message below.
 					MessageBox.Show(e2.ToString());
 				}												
 				utDB.open();
 
-				MessageBox.Show(Constants.rsMsgs.getString("Back_succ"), Constants.rsMsgs.getString("Information"));				
+				if (blnCopied)
+					MessageBox.Show(Constants.rsMsgs.getString("Back_succ"), Constants.rsMsgs.getString("Information"));				
 			}
 			
 			WindowHelper.setForegroundForm(this);	

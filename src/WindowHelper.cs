@@ -40,7 +40,7 @@ namespace StarFinance {
 		/// <param name="InitialOwner"></param>
 		/// <param name="MutexName"></param>
 		/// <returns></returns>
-		[ System.Runtime.InteropServices.DllImport("coredll.dll", EntryPoint="CreateMutexW")]
+		[ System.Runtime.InteropServices.DllImport("coredll.dll", EntryPoint="CreateMutexW", SetLastError=true)]
 		private static extern int CreateMutex( IntPtr lpMutexAttributes, bool InitialOwner, string MutexName ); 
 	
 
@@ -84,9 +84,10 @@ namespace StarFinance {
 		public static bool IsInstanceRunning() {
 			string strAppName = Assembly.GetExecutingAssembly().GetName().Name; 
 			// The mutex is named after the assembly and its handle is never closed, so it lasts as
-			// long as the process. A zero handle counts as not running.
+			// long as the process. A zero handle counts as not running. The call's own last error
+			// is the one the runtime saved for it, which no later call can change.
 			if (CreateMutex(IntPtr.Zero, true, strAppName) != 0)
-				if (GetLastError() == ERROR_ALREADY_EXISTS) 
+				if (Marshal.GetLastWin32Error() == ERROR_ALREADY_EXISTS) 
 					return true;
 				else
 					return false;

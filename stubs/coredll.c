@@ -1,7 +1,8 @@
 /* Stand-in for coredll, Windows CE's core library, with the functions WindowHelper
    P/Invokes. CreateMutexW gives a real single-instance lock between processes: an abstract
    Unix socket bound under the mutex's name (Mono passes it as UTF-8), held until the process
-   ends. GetCapture and SetForegroundWindow are plain: this host has no window to hand on. */
+   ends. Its last error is left in errno, which Mono saves for Marshal.GetLastWin32Error.
+   GetCapture and SetForegroundWindow are plain: this host has no window to hand on. */
 #include <errno.h>
 #include <stddef.h>
 #include <string.h>
@@ -9,13 +10,6 @@
 #include <sys/un.h>
 
 #define ERROR_ALREADY_EXISTS 183
-
-static __thread int last_error;
-
-int GetLastError(void)
-{
-	return last_error;
-}
 
 void *GetCapture(void)
 {
@@ -27,12 +21,13 @@ int SetForegroundWindow(void *hWnd)
 	return hWnd != NULL;
 }
 
-/* Returns a non-zero handle; GetLastError then tells whether another holder exists. */
+/* Returns a non-zero handle; the last error then tells whether another holder exists. */
 int CreateMutexW(void *attributes, int initialOwner, const char *name)
 {
 	struct sockaddr_un addr;
 	size_t len = strlen(name);
 	int fd = socket(AF_UNIX, SOCK_STREAM, 0);
+	int error = 0;
 
 	(void)attributes;
 	(void)initialOwner;
@@ -44,8 +39,8 @@ int CreateMutexW(void *attributes, int initialOwner, const char *name)
 	addr.sun_family = AF_UNIX;
 	memcpy(addr.sun_path + 1, "coredll-mutex-", 14);
 	memcpy(addr.sun_path + 15, name, len);
-	last_error = 0;
 	if (bind(fd, (struct sockaddr *)&addr, offsetof(struct sockaddr_un, sun_path) + 15 + len) != 0)
-		last_error = errno == EADDRINUSE ? ERROR_ALREADY_EXISTS : errno;
+		error = errno == EADDRINUSE ? ERROR_ALREADY_EXISTS : errno;
+	errno = error;
 	return fd + 1;
 }

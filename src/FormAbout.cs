@@ -45,6 +45,8 @@ namespace StarFinance
 			Graphics g = Graphics.FromImage(bmpScreen);
 			g.Clear(this.BackColor);
 			g.DrawRectangle(blackPen,0,0,this.Width-1,this.Height-1);
+			g.Dispose();
+			blackPen.Dispose();
 			// </BitmapTransparency>
 
 			System.Drawing.Rectangle screenRectangle = Screen.PrimaryScreen.Bounds;
@@ -65,6 +67,8 @@ namespace StarFinance
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
+			if (disposing && bmpScreen != null)
+				bmpScreen.Dispose();
 			base.Dispose( disposing );
 		}
 		// </CleanUp>

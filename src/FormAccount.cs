@@ -418,6 +418,8 @@ namespace StarFinance
 			
 			Text = "StarFinance";
 
+			frmAbout.Dispose();
+
 			WindowHelper.setForegroundForm(this);	
 		}
 

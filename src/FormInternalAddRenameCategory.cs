@@ -78,6 +78,8 @@ namespace StarFinance
             g.Clear(this.BackColor);
 			
 			g.DrawRectangle( borderpen, 0, 0, this.Width - 1, this.Height - 1);		
+			g.Dispose();
+			borderpen.Dispose();
 
 			// Centraliza na tela
 			Rectangle rectScreen = Screen.PrimaryScreen.Bounds;
@@ -100,6 +102,8 @@ namespace StarFinance
 		#region Clean up any resources being used.
 		protected override void Dispose( bool disposing )
 		{
+			if (disposing && this.bmpScreen != null)
+				this.bmpScreen.Dispose();
 			base.Dispose( disposing );
 		}
 		#endregion

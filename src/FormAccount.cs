@@ -582,6 +582,8 @@ namespace StarFinance
 		private static extern int GetLastError();
 		[DllImport("CoreDll.dll")]
 		private static extern int WaitForSingleObject(IntPtr Handle, int Wait);
+		[DllImport("CoreDll.dll")]
+		private static extern int CloseHandle(IntPtr Handle);
 
         public class ProcessInfo
         {
@@ -592,8 +594,7 @@ namespace StarFinance
         }
 
         /// <summary>
-        /// Starts a process and blocks until it ends; the result is always true whatever the native
-        /// call returns.
+        /// Starts a process and blocks until it ends; false when the process could not be started.
         /// </summary>
         public static bool CreateProcess(string ExeName, string CmdLine, ProcessInfo pi)
         {
@@ -601,9 +602,12 @@ namespace StarFinance
             if (pi == null) pi = new ProcessInfo();
             //Instructs CreateProcess to use 128 bytes for **si (STARTUPINFO_W pointer)
             byte[] si = new byte[128];
-            CreateProcess(ExeName, CmdLine, IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, si, pi);
+            if (CreateProcess(ExeName, CmdLine, IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, si, pi) == 0)
+                return false;
             // A timeout of -1 means wait with no time limit.
             WaitForSingleObject(pi.hProcess, nullvar);
+            CloseHandle(pi.hThread);
+            CloseHandle(pi.hProcess);
             return true;
         }
 	}

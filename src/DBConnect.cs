@@ -260,9 +260,6 @@ namespace StarFinance
                 {
                     v = null;
                 } 
-
-                dreader.Dispose();
-                dreader = null;
             }
 
             catch (SqlCeException ex) 
@@ -271,7 +268,7 @@ namespace StarFinance
 		    }
             finally
             {
-                // A reader left by an error is closed here; after success it is already null.
+                // The reader is closed here after success and after an error alike.
                 if (dreader != null)
                     dreader.Dispose();
             }
@@ -433,17 +430,12 @@ namespace StarFinance
                 ")";   
             cmd.ExecuteNonQuery();
 
-            // On success they are released here; after an exception, in the finally below.
-            eng.Dispose();
-            eng = null;
-            newConn.Close();
-            newConn = null;
-
             } 
             catch (SqlCeException e) {
                  MessageBox.Show(e.Message,"SQL Exception");
             }
             finally {
+                // The engine and connection are released after success and after an exception alike.
                 if (eng != null)
                     eng.Dispose();
                 if (newConn != null)

@@ -30,12 +30,6 @@ namespace StarFinance {
 		/// <summary>
 		/// 
 		/// </summary>
-		/// <returns></returns>
-		[ System.Runtime.InteropServices.DllImport("coredll.dll", EntryPoint="GetLastError")]
-		private static extern int GetLastError(); 
-		/// <summary>
-		/// 
-		/// </summary>
 		/// <param name="lpMutexAttributes"></param>
 		/// <param name="InitialOwner"></param>
 		/// <param name="MutexName"></param>

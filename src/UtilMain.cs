@@ -223,19 +223,18 @@ namespace StarFinance {
 		/// <param name="objData"></param>
 		public void  updateData( Guid gidOperationID, DataObject objData ) {
 		
-			Guid gidCatID = objData.AccountID; 
+			Guid gidAccountID = objData.AccountID; 
 			// Looks up the category by name within the account being written; throws if the name
 			// is missing for that account.
-			Guid gidAccountID = getCategoryIDFromCategoryName( objData.Category, gidCatID ); 
-			char chrTypeOper =  objData.TypeOperation; 
+			Guid gidCategoryID = getCategoryIDFromCategoryName( objData.Category, gidAccountID ); 
 			// Value is formatted with "." and no grouping so it can stand in the SQL unquoted.
 			string strValue = UtilI18N.formatValueToUSLocation( objData.getValue() ); 
 
 
-			string strSQL = @"UPDATE FinanceOperation SET AccountID = '" + gidCatID 
+			string strSQL = @"UPDATE FinanceOperation SET AccountID = '" + gidAccountID 
 						+ @"', Description = '"			+ escapeSql( objData.Description )
 						+ @"', Value ="			+ strValue
-						+ @", CategoryID ='"		+ gidAccountID
+						+ @", CategoryID ='"		+ gidCategoryID
 						+ @"', TypeOperation = '"	+ objData.TypeOperation
 						+ @"', Date ='"				+ objData.Date 
 						+ @"' WHERE OperationID ='" + gidOperationID+ "'"; 
@@ -253,7 +252,6 @@ namespace StarFinance {
 			// GET FIELDS //
 			Guid gidAccountID = objData.AccountID; 
 			Guid gidCategoryID = getCategoryIDFromCategoryName( objData.Category, gidAccountID ); 
-			char chrTypeOper = objData.TypeOperation ;  
 			string strValue = UtilI18N.formatValueToUSLocation( objData.getValue() ); 
 
 
@@ -304,13 +302,13 @@ namespace StarFinance {
 		/// <summary>
 		///		Returns CategoryName from Category ID
 		/// </summary>
-		/// <param name="intCategoryID"></param>
+		/// <param name="gidCategoryID"></param>
 		/// <returns></returns>
-		private string getCategoryNameFromCategoryID( Guid intCategoryID ) {
+		private string getCategoryNameFromCategoryID( Guid gidCategoryID ) {
 
 			string strSQL = ""; 
 			strSQL = @"SELECT CategoryID CategoryID, CategoryName CName FROM FinanceCategory WHERE CategoryID = '"
-				+ intCategoryID
+				+ gidCategoryID
 				+ @"' "; 
 			
 			ArrayList arData = utDB.consultQuery( strSQL ); 
@@ -354,7 +352,7 @@ namespace StarFinance {
 			string	strQuery = @"SELECT FCAT.CategoryName Category, FIN.OperationID, FIN.Description, FIN.Value, FIN.Date, FIN.TypeOperation FROM FinanceOperation FIN, FinanceCategory FCAT WHERE FIN.AccountID = '"+ guidAccount + @"' AND FIN.CategoryID = FCAT.CategoryID AND FIN.AccountID = FCAT.AccountID"; 
 			ArrayList arData	= utDB.consultQuery( strQuery ) ; 			
 			
-			return( arData ); ; 
+			return( arData ); 
 		}
 
 		/// <summary>

@@ -179,8 +179,8 @@ namespace StarFinance
 
 		#region Java Method: export
 		/// <summary>
-		/// intOp comes from testSelectedOperations: 0 both, 1 incomes, 2 expenses; -1 is filtered
-		/// out by the caller and never reaches here.
+		/// intOp comes from testSelectedOperations: UtilExport.COMPLETE, INCOMES or EXPENSES; -1 is
+		/// filtered out by the caller and never reaches here.
 		/// </summary>
 		private void export(int intFormat, int intOp)
 		{
@@ -250,13 +250,13 @@ namespace StarFinance
 		private int testSelectedOperations()
 		{
 			// The both-checked case must be tested first, otherwise it would fall into the
-			// expenses-only branch and return 2.
+			// expenses-only branch and return EXPENSES.
 			if ( cbxIncome.Checked && cbxExpense.Checked )
-				return 0; // incomes and expenses
+				return UtilExport.COMPLETE;
 			else if ( cbxExpense.Checked ) 
-				return 2; // expenses
+				return UtilExport.EXPENSES;
 			else if ( cbxIncome.Checked ) 
-				return 1; // incomes
+				return UtilExport.INCOMES;
 			
 			// Nenhum operacao foi selecionada
 			return -1;

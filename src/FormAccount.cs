@@ -598,14 +598,13 @@ namespace StarFinance
         /// </summary>
         public static bool CreateProcess(string ExeName, string CmdLine, ProcessInfo pi)
         {
-            int nullvar = -1;
             if (pi == null) pi = new ProcessInfo();
             //Instructs CreateProcess to use 128 bytes for **si (STARTUPINFO_W pointer)
             byte[] si = new byte[128];
             if (CreateProcess(ExeName, CmdLine, IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, si, pi) == 0)
                 return false;
             // A timeout of -1 means wait with no time limit.
-            WaitForSingleObject(pi.hProcess, nullvar);
+            WaitForSingleObject(pi.hProcess, -1);
             CloseHandle(pi.hThread);
             CloseHandle(pi.hProcess);
             return true;

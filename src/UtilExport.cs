@@ -62,9 +62,9 @@ namespace StarFinance
 
 			}
 
-			decimal dIncomes  = (decimal)0;
-			decimal dExpenses = (decimal)0;
-			decimal dBalance  = (decimal)0;
+			decimal dIncomes  = 0;
+			decimal dExpenses = 0;
+			decimal dBalance  = 0;
 
 			if (intType==COMPLETE || intType==EXPENSES)
 				dExpenses = (decimal) hsTotal["Expense"];

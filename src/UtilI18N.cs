@@ -65,8 +65,8 @@ namespace StarFinance {
 			if( strTimeDay.IndexOf("T") != -1 ) 
 				strTimeDay = strTimeDay.Substring(0, strTimeDay.IndexOf("T") ) ; 
 
-			DateTime dtAux = new DateTime( (short)Convert.ToInt16( strArray[0] ),
-				(short)Convert.ToInt16( strArray[1] ), (short)Convert.ToInt16( strTimeDay ) ); 
+			DateTime dtAux = new DateTime( Convert.ToInt16( strArray[0] ),
+				Convert.ToInt16( strArray[1] ), Convert.ToInt16( strTimeDay ) ); 
 
 			return(  dtAux ); 
 		}
@@ -80,7 +80,7 @@ namespace StarFinance {
 
 			string strDate; 
 
-			strDate	= dt.Year + "-"+ "";
+			strDate	= dt.Year + "-";
 
 			// The check runs while the "-" is still attached, so a length of 2 means a one-digit
 			// month. Example: month 3 gives "3-", which becomes "03-".

@@ -43,8 +43,7 @@ namespace StarFinance {
 						// Dates become string columns and are filled through ToShortDateString, so
 						// they show in the current culture's short format.
 						if( tmpAux[ 1 ].ToString().Equals( "System.DateTime" ) ) {
-							string strAux = "";
-							auxCol.DataType   = strAux.GetType(); 
+							auxCol.DataType   = typeof( string ); 
 						} else 
 							auxCol.DataType   = System.Type.GetType( tmpAux[ 1 ].ToString() ) ; 
 							

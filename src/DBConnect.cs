@@ -451,13 +451,13 @@ namespace StarFinance
 
 			// Compaction writes to a fresh file, so any leftover temp file from an earlier run is
 			// deleted first, ignoring errors if it is absent.
-			string path1 = path + "tempALFA.sdf";
+			string strTempFile = path + "tempALFA.sdf";
 			try {
-				System.IO.File.Delete( path1 );
+				System.IO.File.Delete( strTempFile );
 			} catch ( System.Exception ){}
 
 		
-			string strConn = "Data Source = " + path1 + "; password='" + strPass +"'; encrypt=TRUE";
+			string strConn = "Data Source = " + strTempFile + "; password='" + strPass +"'; encrypt=TRUE";
 			// Compact cannot overwrite its own source, hence the temp file followed by a delete
 			// and move.
 			try {
@@ -469,7 +469,7 @@ namespace StarFinance
 			// Between this delete and the move the database exists only as the temp file; a
 			// failure here leaves it under the temp name.
 			System.IO.File.Delete( strFile );        
-			System.IO.File.Move(path1, strFile);
+			System.IO.File.Move(strTempFile, strFile);
         }
 	}
 }

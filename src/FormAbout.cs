@@ -9,10 +9,10 @@ namespace StarFinance
 		private System.Windows.Forms.MainMenu mainMenu;
 		private System.Drawing.Bitmap bmpScreen;
 
-		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label lblWeb;
 		private System.Windows.Forms.Label lblComp;
-		private System.Windows.Forms.Label label2;
-		private System.Windows.Forms.Label label3;
+		private System.Windows.Forms.Label lblTitle;
+		private System.Windows.Forms.Label lblVersion;
 		private System.Windows.Forms.Button btnClose;
 		private System.Windows.Forms.Label lblVersionNum;
 
@@ -82,21 +82,21 @@ namespace StarFinance
 		/// </summary>
 		private void InitializeComponent() {
 			this.mainMenu = new System.Windows.Forms.MainMenu();
-			this.label1 = new System.Windows.Forms.Label();
+			this.lblWeb = new System.Windows.Forms.Label();
 			this.lblComp = new System.Windows.Forms.Label();
-			this.label2 = new System.Windows.Forms.Label();
-			this.label3 = new System.Windows.Forms.Label();
+			this.lblTitle = new System.Windows.Forms.Label();
+			this.lblVersion = new System.Windows.Forms.Label();
 			this.lblVersionNum = new System.Windows.Forms.Label();
 			this.btnClose = new System.Windows.Forms.Button();
 			// 
-			// label1
+			// lblWeb
 			// 
-			this.label1.Font = new System.Drawing.Font("Verdana", 9F, System.Drawing.FontStyle.Bold);
-			this.label1.ForeColor = System.Drawing.Color.Black;
-			this.label1.Location = new System.Drawing.Point(5, 80);
-			this.label1.Size = new System.Drawing.Size(159, 20);
-			this.label1.Text = "http://www.melmelia.example";
-			this.label1.TextAlign = System.Drawing.ContentAlignment.TopCenter;
+			this.lblWeb.Font = new System.Drawing.Font("Verdana", 9F, System.Drawing.FontStyle.Bold);
+			this.lblWeb.ForeColor = System.Drawing.Color.Black;
+			this.lblWeb.Location = new System.Drawing.Point(5, 80);
+			this.lblWeb.Size = new System.Drawing.Size(159, 20);
+			this.lblWeb.Text = "http://www.melmelia.example";
+			this.lblWeb.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// 
 			// lblComp
 			// 
@@ -107,23 +107,23 @@ namespace StarFinance
 			this.lblComp.Text = "Powered by Melmelia©";
 			this.lblComp.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// 
-			// label2
+			// lblTitle
 			// 
-			this.label2.Font = new System.Drawing.Font("Verdana", 9F, System.Drawing.FontStyle.Bold);
-			this.label2.ForeColor = System.Drawing.Color.Black;
-			this.label2.Location = new System.Drawing.Point(16, 8);
-			this.label2.Size = new System.Drawing.Size(136, 20);
-			this.label2.Text = "StarFinance";
-			this.label2.TextAlign = System.Drawing.ContentAlignment.TopCenter;
+			this.lblTitle.Font = new System.Drawing.Font("Verdana", 9F, System.Drawing.FontStyle.Bold);
+			this.lblTitle.ForeColor = System.Drawing.Color.Black;
+			this.lblTitle.Location = new System.Drawing.Point(16, 8);
+			this.lblTitle.Size = new System.Drawing.Size(136, 20);
+			this.lblTitle.Text = "StarFinance";
+			this.lblTitle.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// 
-			// label3
+			// lblVersion
 			// 
-			this.label3.Font = new System.Drawing.Font("Verdana", 9F, System.Drawing.FontStyle.Bold);
-			this.label3.ForeColor = System.Drawing.Color.Black;
-			this.label3.Location = new System.Drawing.Point(8, 32);
-			this.label3.Size = new System.Drawing.Size(64, 20);
-			this.label3.Text = "Version:";
-			this.label3.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.lblVersion.Font = new System.Drawing.Font("Verdana", 9F, System.Drawing.FontStyle.Bold);
+			this.lblVersion.ForeColor = System.Drawing.Color.Black;
+			this.lblVersion.Location = new System.Drawing.Point(8, 32);
+			this.lblVersion.Size = new System.Drawing.Size(64, 20);
+			this.lblVersion.Text = "Version:";
+			this.lblVersion.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			// 
 			// lblVersionNum
 			// 
@@ -146,9 +146,9 @@ namespace StarFinance
 			this.ClientSize = new System.Drawing.Size(168, 136);
 			this.Controls.Add(this.btnClose);
 			this.Controls.Add(this.lblVersionNum);
-			this.Controls.Add(this.label3);
-			this.Controls.Add(this.label2);
-			this.Controls.Add(this.label1);
+			this.Controls.Add(this.lblVersion);
+			this.Controls.Add(this.lblTitle);
+			this.Controls.Add(this.lblWeb);
 			this.Controls.Add(this.lblComp);
 			this.Font = new System.Drawing.Font("Verdana", 8.25F, System.Drawing.FontStyle.Regular);
 			this.Location = new System.Drawing.Point(30, 50);

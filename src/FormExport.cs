@@ -38,7 +38,7 @@ namespace StarFinance
 		private UtilMain utMain = null;
 		private string strAccount = null;
 		private Label lblComp;
-		private Label label1;
+		private Label lblWeb;
 		#endregion
 
 		public FormExport(string strAccountName, DataGrid data)
@@ -80,7 +80,7 @@ namespace StarFinance
 			this.mainMenuCategory = new System.Windows.Forms.MainMenu();
 			this.menuItemClose = new System.Windows.Forms.MenuItem();
 			this.lblComp = new System.Windows.Forms.Label();
-			this.label1 = new System.Windows.Forms.Label();
+			this.lblWeb = new System.Windows.Forms.Label();
 			// 
 			// cbxExpense
 			// 
@@ -142,19 +142,19 @@ namespace StarFinance
 			this.lblComp.Text = "Powered by Melmelia©";
 			this.lblComp.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// 
-			// label1
+			// lblWeb
 			// 
-			this.label1.Font = new System.Drawing.Font("Verdana", 8.25F, System.Drawing.FontStyle.Bold);
-			this.label1.Location = new System.Drawing.Point(38, 208);
-			this.label1.Size = new System.Drawing.Size(159, 20);
-			this.label1.Text = "http://www.melmelia.example";
-			this.label1.TextAlign = System.Drawing.ContentAlignment.TopCenter;
+			this.lblWeb.Font = new System.Drawing.Font("Verdana", 8.25F, System.Drawing.FontStyle.Bold);
+			this.lblWeb.Location = new System.Drawing.Point(38, 208);
+			this.lblWeb.Size = new System.Drawing.Size(159, 20);
+			this.lblWeb.Text = "http://www.melmelia.example";
+			this.lblWeb.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// 
 			// FormExport
 			// 
 			this.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(192)));
 			this.ClientSize = new System.Drawing.Size(234, 270);
-			this.Controls.Add(this.label1);
+			this.Controls.Add(this.lblWeb);
 			this.Controls.Add(this.lblComp);
 			this.Controls.Add(this.btnExport);
 			this.Controls.Add(this.cbxFormat);

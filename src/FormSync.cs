@@ -31,7 +31,7 @@ namespace StarFinance
         private System.Windows.Forms.TextBox tbxInternetID;
         private System.Windows.Forms.TextBox tbxInternetPass;
         private System.Windows.Forms.Button btnSync;
-        private System.Windows.Forms.MenuItem menuItem1;
+        private System.Windows.Forms.MenuItem menuItemBack;
 
         private string strDatabase;
 
@@ -64,7 +64,7 @@ namespace StarFinance
         private void InitializeComponent()
         {
             this.mainMenuMain = new System.Windows.Forms.MainMenu();
-            this.menuItem1 = new System.Windows.Forms.MenuItem();
+            this.menuItemBack = new System.Windows.Forms.MenuItem();
             this.lblPublisher = new System.Windows.Forms.Label();
             this.tbxPublisher = new System.Windows.Forms.TextBox();
             this.lblID = new System.Windows.Forms.Label();
@@ -87,12 +87,12 @@ namespace StarFinance
             // 
             // mainMenuMain
             // 
-            this.mainMenuMain.MenuItems.Add(this.menuItem1);
+            this.mainMenuMain.MenuItems.Add(this.menuItemBack);
             // 
-            // menuItem1
+            // menuItemBack
             // 
-            this.menuItem1.Text = "Back";
-            this.menuItem1.Click += new System.EventHandler(this.menuItem1_Click);
+            this.menuItemBack.Text = "Back";
+            this.menuItemBack.Click += new System.EventHandler(this.menuItemBack_Click);
             // 
             // lblPublisher
             // 
@@ -270,7 +270,7 @@ namespace StarFinance
         /// <summary>
         /// Closes this form.
         /// </summary>
-        private void menuItem1_Click(object sender, System.EventArgs e)
+        private void menuItemBack_Click(object sender, System.EventArgs e)
         {
             // Closing only dismisses the form; nothing entered here is kept.
             this.Close();

@@ -35,6 +35,8 @@ namespace StarFinance
 			Graphics g = Graphics.FromImage(bmpScreen);
 			g.Clear(this.BackColor);
 			g.DrawRectangle(blackPen,0,0,this.Width-1,this.Height-1);
+			g.Dispose();
+			blackPen.Dispose();
 
 			System.Drawing.Rectangle screenRectangle = Screen.PrimaryScreen.Bounds;
 			this.Location = new Point((screenRectangle.Width - this.Width) / 2, (screenRectangle.Height - this.Height) / 2 - 35);
@@ -47,6 +49,8 @@ namespace StarFinance
 
 		protected override void Dispose( bool disposing )
 		{
+			if (disposing && bmpScreen != null)
+				bmpScreen.Dispose();
 			base.Dispose( disposing );
 		}
 

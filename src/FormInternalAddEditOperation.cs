@@ -72,6 +72,8 @@ namespace StarFinance
 			g.Clear(this.BackColor);
 
 			g.DrawRectangle( borderpen, 0, 0, this.Width - 1, this.Height - 1);
+			g.Dispose();
+			borderpen.Dispose();
 
 			Rectangle rectScreen = Screen.PrimaryScreen.Bounds;
 			this.Location = new Point(((rectScreen.Width - this.Width)/2), ((rectScreen.Height - this.Height)/2)- 35);
@@ -84,6 +86,8 @@ namespace StarFinance
 
 		protected override void Dispose( bool disposing )
 		{
+			if (disposing && this.bmpScreen != null)
+				this.bmpScreen.Dispose();
 			base.Dispose( disposing );
 		}
 
